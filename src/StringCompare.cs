@@ -246,8 +246,8 @@ public class StringCompare : MonoBehaviour
 
     void GetWTFReply()
     {
-        // One reply per line, so a trailing newline adds an empty reply that can be picked.
-        string[] replies = txts.text.Split('\n');
+        // One reply per line; the text is trimmed so a trailing newline adds no empty reply.
+        string[] replies = txts.text.Trim().Split('\n');
         string finalReply = replies[Random.Range(0, replies.Length)];
         StartCoroutine(TypeReply(finalReply));
         StartCoroutine(TypeResponse());
