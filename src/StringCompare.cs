@@ -65,6 +65,7 @@ public class StringCompare : MonoBehaviour
             if (ConvoGenerator.senderOutOfLines && pass)
             {
                 Debug.Log("Winner!");
+                endG = false;
 
                 print("Accuracy: " + accuracy);
                 // The averaging runs only while accuracy is still zero.

@@ -42,7 +42,7 @@ public class GameTests
     [Fact]
     public void WrongLineFailsAndIsTypedAgain()
     {
-        // The reply is picked at random, so a few rounds show whether an empty one can come.
+        // The reply is random, so a few rounds show whether an empty one can come.
         for (int i = 0; i < 16; i++)
         {
             Host.Play("");
@@ -56,9 +56,11 @@ public class GameTests
     [Fact]
     public void LastLinePassingCompletesWithTheMeanAccuracy()
     {
-        // The last line holds a tag: typed as it is, it keeps it and passes.
+        // The last line's tag, typed as it is, is kept and passes.
         foreach (string line in new[] { "are you free tonight", "", "pizza at my home", "see you <sprite=1>" })
             Host.Play(line);
+        Host.Run(1);
+        Assert.Equal(4, StringCompare.averagePercentages.Count);
         Assert.Equal("75%", Text("Accuracy"));
         Assert.Equal(new List<float> { 75 }, gameHistory);
     }
