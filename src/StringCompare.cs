@@ -179,9 +179,7 @@ public class StringCompare : MonoBehaviour
                 int matchedChars = 0;
                 for (int j = 0; j < start[i].Length; j++)
                 {
-                    string wordStart = start[i];
-                    string wordEnd = end[i];
-                    if (wordStart[j] == wordEnd[j])
+                    if (start[i][j] == end[i][j])
                     {
                         matchedChars++;
                     }
