@@ -187,14 +187,14 @@ public class StringCompare : MonoBehaviour
 
                 // Letters match by position, so a 4-letter word with 3 matching letters gives 0.75
                 // and counts.
-                float percentageChars = (float)matchedChars / (float)start[i].Length;
+                float percentageChars = (float)matchedChars / start[i].Length;
                 if (percentageChars >= 0.75f)
                     count++;
             }
 
         }
         // An empty start gives 0/0, which is NaN and fails the 0.75 check.
-        float averagePercentage = (float)count / (float)start.Length;
+        float averagePercentage = (float)count / start.Length;
         averagePercentages.Add(averagePercentage);
 
         if (averagePercentage >= 0.75f)
